@@ -1,0 +1,8 @@
+namespace SSDWidget
+{
+    public enum ProcessCheckRange
+    {
+        Global,
+        Local
+    }
+}

@@ -1,0 +1,11 @@
+using System.Windows.Forms;
+using System.Windows;
+
+namespace SSDWidget
+{
+    public enum SexOpt
+    {
+        Male,
+        Female
+    }
+}
