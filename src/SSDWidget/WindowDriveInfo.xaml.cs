@@ -57,6 +57,9 @@ namespace SSDWidget
 
         [DllImport("SSDWidgetFunc.dll", EntryPoint = "GetVoltageValue")]
         public static extern UInt64 lpDLLGetVoltageValue(Int32 phyno, Int32 busType, Int32 scsiCmdSupportType);
+        // The physical drive numbers that GetDriveInfo asks the library about.
+        private const Int32     MaxPhysicalDriveNumber = 32;
+
         int                     lifetimeMode;                        
 
         private Int32           devCnt;
@@ -80,6 +83,7 @@ namespace SSDWidget
             coreanalyzerInfo        = new CORE_ANALYZER_INFO[1];
             coreanalyzerWorkload    = new CORE_ANALYZER_WORKLOAD[1];
 
+            GetDriveInfo();
             OnWindowDriveInfo();
             DriveInfoLog.CurrPart = 0;
         }
@@ -749,6 +753,190 @@ namespace SSDWidget
             }
             GC.Collect();
             return devCnt;
+        }
+
+        /// <summary>
+        /// Reads every drive that the library serves into its own slot of the shared tables and
+        /// lists the drives in comboBox_Selec_Drive, keeping the current drive selected.
+        /// </summary>
+        public void GetDriveInfo()
+        {
+            DriveInfoLog.TotDevCnt = 0;
+
+            for (Int32 phyno = 0; phyno < MaxPhysicalDriveNumber && DriveInfoLog.TotDevCnt < DriveInfoLog.MaxDeviceNumber; phyno++)
+            {
+                if (GetDriveList(phyno, DriveInfoLog.TotDevCnt) == 0)
+                {
+                    continue;
+                }
+
+                IntPtr p;
+                p = new IntPtr();
+
+                lpDLLGetDriveInfo(ref p);
+                driveInfo[0] = (DRIVE_INFO)Marshal.PtrToStructure((IntPtr)p + 0, typeof(DRIVE_INFO));
+
+                Int32 i = DriveInfoLog.TotDevCnt;
+                SaveDriveInfo(i);
+
+                GetHealthStatus(i);
+                GetLifetimeStatus(i);
+                GetWorkLoadStatus(i);
+                GetTRIMPara(i);
+                if (DriveInfoLog.isCoreAnalyzerSupport[i])
+                {
+                    CoreAnalyzerReadSMARTLog(i);
+                }
+
+                DriveInfoLog.TotDevCnt++;
+            }
+
+            if (DriveInfoLog.CurrDev >= DriveInfoLog.TotDevCnt)
+            {
+                DriveInfoLog.CurrDev = 0;
+            }
+
+            comboBox_Selec_Drive.Items.Clear();
+            for (int i = 0; i < DriveInfoLog.TotDevCnt; i++)
+            {
+                comboBox_Selec_Drive.Items.Add(new ComboBoxItem(i.ToString(), FindResource("Disk").ToString() + " " + DriveInfoLog.Phyno[i] + "     " + DriveInfoLog.ModelName[i]));
+            }
+            ComboUtil.SetItemValue(comboBox_Selec_Drive, DriveInfoLog.CurrDev.ToString());
+        }
+
+        /// <summary>
+        /// Copies the record in driveInfo[0] into slot i of DriveInfoLog, SMARTLog and NVME_SMART_LOG.
+        /// </summary>
+        private void SaveDriveInfo(Int32 i)
+        {
+            DRIVE_INFO info = driveInfo[0];
+
+            DriveInfoLog.isPartStartOffset4KAlignment[i] = info.isPartStartOffset4KAlignment;
+            DriveInfoLog.isCryptoScrambleSupport[i] = info.isCryptoScrambleSupport;
+            DriveInfoLog.isWriteProtctSupport[i] = info.isWriteProtctSupport;
+            DriveInfoLog.isDeviceSelfTestSupport[i] = info.isDeviceSelfTestSupport;
+            DriveInfoLog.isSecureEraseSupport[i] = info.isSecureEraseSupport;
+            DriveInfoLog.isCoresnapshotSupport[i] = info.isCoresnapshotSupport;
+            DriveInfoLog.isCoreAnalyzerSupport[i] = info.isCoreAnalyzerSupport;
+            DriveInfoLog.isVoltageDetectionSupport[i] = info.isVoltageDetectionSupport;
+            DriveInfoLog.isRTCSupport[i] = info.isRTCSupport;
+            DriveInfoLog.isHealthStatusSupport[i] = info.isHealthStatusSupport;
+
+            DriveInfoLog.Phyno[i] = info.phyno;
+            DriveInfoLog.PECycle[i] = info.PECycle;
+            DriveInfoLog.FlashType[i] = info.FlashType;
+            DriveInfoLog.Solution[i] = info.Sol;
+            DriveInfoLog.DriveLetterCnt[i] = info.DriveLetterCnt;
+            DriveInfoLog.busType[i] = info.busType;
+            DriveInfoLog.scsiCmdSupportType[i] = info.scsiCmdSupportType;
+            DriveInfoLog.Temperature[i] = info.Temperature;
+            DriveInfoLog.FormFactor[i] = info.FormFactor;
+            DriveInfoLog.CoreSnapshotVersion[i] = info.CoreSnapshotVersion;
+
+            DriveInfoLog.ModelName[i] = ByteToString(info.ModelName);
+            DriveInfoLog.FirmwareVersion[i] = ByteToString(info.Firmware);
+            DriveInfoLog.SerialNumber[i] = ByteToString(info.SerialNumber);
+            DriveInfoLog.SupportFeature[i] = ByteToString(info.Feature);
+            DriveInfoLog.DriveSpeed[i] = ByteToString(info.SATASpeed);
+            DriveInfoLog.SMARTVer[i] = ByteToString(info.smartVer);
+
+            DriveInfoLog.LifetimeLeft[i] = info.LifetimeLeft;
+            DriveInfoLog.TotalSectorWrite[i] = info.TotalSectorWrite;
+            DriveInfoLog.AverageEraseCount[i] = info.AverageEraseCount;
+            DriveInfoLog.TotalLaterBadCount[i] = info.TotalLaterBadCount;
+            DriveInfoLog.BadBlockThreshold[i] = info.BadBlockThreshold;
+            DriveInfoLog.FreeBlockThreshold[i] = info.FreeBlockThreshold;
+            DriveInfoLog.CurrentFreeBlock[i] = info.CurrentFreeBlock;
+            DriveInfoLog.SSDProtectMode[i] = info.SSDProtectMode;
+            DriveInfoLog.PowerOnHours[i] = info.PowerOnHours;
+            DriveInfoLog.VoltageValue[i] = info.VoltageValue;
+            DriveInfoLog.TotalCapacity[i] = info.Capacity;
+
+            for (int k = 0; k < 128; k++)
+            {
+                DriveInfoLog.DriveLetter[i, k] = (char)info.DriveLetter[k];
+                DriveInfoLog.PartiFree[i, k] = info.PartiFree[k];
+                DriveInfoLog.PartiTot[i, k] = info.PartiTot[k];
+            }
+
+            // Only the entries with a non-zero id are kept, in order, and counted in ItemCnt.
+            SMARTLog.ItemCnt[i] = 0;
+            foreach (SMART_LOG smart in info.smart)
+            {
+                if (smart.id == 0)
+                {
+                    continue;
+                }
+
+                SMARTLog.ID[i, SMARTLog.ItemCnt[i]] = smart.id;
+                SMARTLog.Attribute[i, SMARTLog.ItemCnt[i]] = ByteToString(smart.attribute);
+                SMARTLog.RawData[i, SMARTLog.ItemCnt[i]] = smart.rawdata;
+                SMARTLog.ItemCnt[i]++;
+            }
+
+            NVME_SMART_INFO nvme = info.nvme_smart;
+            NVME_SMART_LOG.CriticalWarning[i] = nvme.CriticalWarning;
+            NVME_SMART_LOG.CompositeTemperture[i] = nvme.CompositeTemperture;
+            NVME_SMART_LOG.AvailableSpare[i] = nvme.AvailableSpare;
+            NVME_SMART_LOG.AvailableSpareThreshold[i] = nvme.AvailableSpareThreshold;
+            NVME_SMART_LOG.PercentageUsed[i] = nvme.PercentageUsed;
+            NVME_SMART_LOG.DataUnitsRead[i] = nvme.DataUnitsRead;
+            NVME_SMART_LOG.DataUnitsWritten[i] = nvme.DataUnitsWritten;
+            NVME_SMART_LOG.HostReadCommand[i] = nvme.HostReadCommand;
+            NVME_SMART_LOG.HostWriteCommand[i] = nvme.HostWriteCommand;
+            NVME_SMART_LOG.ControllerBusyTime[i] = nvme.ControllerBusyTime;
+            NVME_SMART_LOG.PowerCycle[i] = nvme.PowerCycle;
+            NVME_SMART_LOG.PowerOnHours[i] = nvme.PowerOnHours;
+            NVME_SMART_LOG.UnsafeShutdown[i] = nvme.UnsafeShutdown;
+            NVME_SMART_LOG.MediaAndDataIntegrityErr[i] = nvme.MediaAndDataIntegrityErr;
+            NVME_SMART_LOG.NumberOfErrInfoLogEntries[i] = nvme.NumberOfErrInfoLogEntries;
+            NVME_SMART_LOG.WarningCompositeTemperatureTime[i] = nvme.WarningCompositeTemperatureTime;
+            NVME_SMART_LOG.CriticalCompositeTemperatureTime[i] = nvme.CriticalCompositeTemperatureTime;
+            NVME_SMART_LOG.TemperatureSensor1[i] = nvme.TemperatureSensor1;
+            NVME_SMART_LOG.TemperatureSensor2[i] = nvme.TemperatureSensor2;
+            NVME_SMART_LOG.TemperatureSensor3[i] = nvme.TemperatureSensor3;
+            NVME_SMART_LOG.TemperatureSensor4[i] = nvme.TemperatureSensor4;
+            NVME_SMART_LOG.TemperatureSensor5[i] = nvme.TemperatureSensor5;
+            NVME_SMART_LOG.TemperatureSensor6[i] = nvme.TemperatureSensor6;
+            NVME_SMART_LOG.TemperatureSensor7[i] = nvme.TemperatureSensor7;
+            NVME_SMART_LOG.TemperatureSensor8[i] = nvme.TemperatureSensor8;
+            NVME_SMART_LOG.PECycle[i] = nvme.PECycle;
+            NVME_SMART_LOG.ECCFailCnt[i] = nvme.ECCFailCnt;
+            NVME_SMART_LOG.PHYErrCnt[i] = nvme.PHYErrCnt;
+            NVME_SMART_LOG.CRCErrCnt[i] = nvme.CRCErrCnt;
+            NVME_SMART_LOG.TotalEBBCnt[i] = nvme.TotalEBBCnt;
+            NVME_SMART_LOG.TotalLBBCnt[i] = nvme.TotalLBBCnt;
+            NVME_SMART_LOG.MaxEraseCnt[i] = nvme.MaxEraseCnt;
+            NVME_SMART_LOG.AvgEraseCnt[i] = nvme.AvgEraseCnt;
+            NVME_SMART_LOG.ProgramFailCnt[i] = nvme.ProgramFailCnt;
+            NVME_SMART_LOG.EraseFailCnt[i] = nvme.EraseFailCnt;
+            NVME_SMART_LOG.FlashWriteSector[i] = nvme.FlashWriteSector;
+            NVME_SMART_LOG.TotalSpareBlock[i] = nvme.TotalSpareBlock;
+            NVME_SMART_LOG.CurrentSpareBlock[i] = nvme.CurrentSpareBlock;
+            NVME_SMART_LOG.ReadRetryCount[i] = nvme.ReadRetryCount;
+            NVME_SMART_LOG.AbnormalVoltageCount[i] = nvme.AbnormalVoltageCount;
+            NVME_SMART_LOG.VoltageValue[i] = nvme.VoltageValue;
+            NVME_SMART_LOG.Almedor_HostUNCErrorCount[i] = nvme.Syno_HostUNCErrorCount;
+            NVME_SMART_LOG.Almedor_AverageEraseCount[i] = nvme.Syno_AverageEraseCount;
+            NVME_SMART_LOG.Almedor_MaxEraseCount[i] = nvme.Syno_MaxEraseCount;
+            NVME_SMART_LOG.Almedor_TotalEarlyBadBlcokCount[i] = nvme.Syno_TotalEarlyBadBlcokCount;
+            NVME_SMART_LOG.Almedor_TotalLaterBadBlcokCount[i] = nvme.Syno_TotalLaterBadBlcokCount;
+            NVME_SMART_LOG.Almedor_NANDWriteSector[i] = nvme.Syno_NANDWriteSector;
+            NVME_SMART_LOG.Almedor_HostWriteSector[i] = nvme.Syno_HostWriteSector;
+            NVME_SMART_LOG.Almedor_DataReadRetryCount[i] = nvme.Syno_DataReadRetryCount;
+            NVME_SMART_LOG.ControllerModel[i] = ByteToString(nvme.ControllerModel);
+            NVME_SMART_LOG.SMARTVer[i] = ByteToString(nvme.SMARTVer);
+            NVME_SMART_LOG.FlashType[i] = nvme.FlashType;
+            NVME_SMART_LOG.SSDProtectMode[i] = nvme.SSDProtectMode;
+        }
+
+        /// <summary>
+        /// Byte text from the library ends at its first zero byte.
+        /// </summary>
+        private static String ByteToString(Byte[] text)
+        {
+            int length = Array.IndexOf(text, (Byte)0);
+            return System.Text.Encoding.Default.GetString(text, 0, length < 0 ? text.Length : length);
         }
 
         private void GetHealthStatus(Int32 i)
