@@ -34,6 +34,7 @@ namespace SSDWidget
         public WindowAbout()
         {
             InitializeComponent();
+            label_TooName.Content = SettingLog.ToolName;
             // Set after InitializeComponent, so it replaces any startup location given in markup.
             this.WindowStartupLocation = System.Windows.WindowStartupLocation.CenterScreen;
         }
