@@ -57,6 +57,7 @@ namespace SSDWidget
 
         [DllImport("SSDWidgetFunc.dll", EntryPoint = "GetVoltageValue")]
         public static extern UInt64 lpDLLGetVoltageValue(Int32 phyno, Int32 busType, Int32 scsiCmdSupportType);
+
         // The physical drive numbers that GetDriveInfo asks the library about.
         private const Int32     MaxPhysicalDriveNumber = 32;
 
