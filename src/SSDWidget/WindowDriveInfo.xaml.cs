@@ -797,12 +797,16 @@ namespace SSDWidget
                 DriveInfoLog.CurrDev = 0;
             }
 
+            // The callers show the drive once the list is made, so the list's own selection change
+            // does not show it again.
+            comboBox_Selec_Drive.SelectionChanged -= ComboBox_SelectionChanged;
             comboBox_Selec_Drive.Items.Clear();
             for (int i = 0; i < DriveInfoLog.TotDevCnt; i++)
             {
                 comboBox_Selec_Drive.Items.Add(new ComboBoxItem(i.ToString(), FindResource("Disk").ToString() + " " + DriveInfoLog.Phyno[i] + "     " + DriveInfoLog.ModelName[i]));
             }
             ComboUtil.SetItemValue(comboBox_Selec_Drive, DriveInfoLog.CurrDev.ToString());
+            comboBox_Selec_Drive.SelectionChanged += ComboBox_SelectionChanged;
         }
 
         /// <summary>
