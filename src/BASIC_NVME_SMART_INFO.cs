@@ -6,13 +6,13 @@
 using System;
 using System.Runtime.InteropServices;
 
+[StructLayout(LayoutKind.Sequential, Pack = 1, CharSet = CharSet.Ansi)]
 public struct BASIC_NVME_SMART_INFO
 {
     public Byte CriticalWarning;
 
     /// <summary>
-    /// Default sequential marshaling aligns this UInt16 to offset 2, which leaves one padding byte
-    /// after CriticalWarning.
+    /// One-byte packing keeps this UInt16 at offset 1, right after CriticalWarning.
     /// </summary>
     public UInt16 CompositeTemperture;
 

@@ -5,6 +5,7 @@
 using System;
 using System.Runtime.InteropServices;
 
+[StructLayout(LayoutKind.Sequential, Pack = 1, CharSet = CharSet.Ansi)]
 public struct CALTENO_NVME_SMART_INFO
 {
     private UInt16 ControllerModel;

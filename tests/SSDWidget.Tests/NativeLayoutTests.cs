@@ -54,6 +54,10 @@ namespace SSDWidget.Tests
             Assert.Equal(88, Marshal.SizeOf(typeof(WORKLOAD_STATUS)));
             Assert.Equal(56, (int)Marshal.OffsetOf(typeof(WORKLOAD_STATUS), "Today"));
             Assert.Equal(232, Marshal.SizeOf(typeof(CORE_ANALYZER_WORKLOAD)));
+            Assert.Equal(512, Marshal.SizeOf(typeof(BASIC_NVME_SMART_INFO)));
+            Assert.Equal(1, (int)Marshal.OffsetOf(typeof(BASIC_NVME_SMART_INFO), "CompositeTemperture"));
+            Assert.Equal(512, Marshal.SizeOf(typeof(CALTENO_NVME_SMART_INFO)));
+            Assert.Equal(258, (int)Marshal.OffsetOf(typeof(CALTENO_NVME_SMART_INFO), "ECCFailCnt"));
         }
 
         [Fact]
