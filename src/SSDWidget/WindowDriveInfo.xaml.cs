@@ -325,7 +325,10 @@ namespace SSDWidget
                     feature[n] = "TRIM";
                     n++;
                 }
-                DriveInfoLog.isTRIMSupport[currdev] = true;
+                else
+                {
+                    DriveInfoLog.isTRIMSupport[currdev] = false;
+                }
 
                 if (DriveInfoLog.SupportFeature[currdev].IndexOf("Security") >= 0)
                 {
@@ -634,6 +637,9 @@ namespace SSDWidget
             dTotVoltCount = (double)dMaxVoltcount - (double)dMinVoltcount;
 
             label_AbnormalVoltageCount.Content = dTotVoltCount;
+
+            DriveInfoLog.VoltageValue[currdev] = lpDLLGetVoltageValue(phyno, busType, scsiCmdSupportType);
+            label_voltage_value.Content = DriveInfoLog.VoltageValue[currdev];
         }
 
         public void Show4KAlignmentStatus()
@@ -795,6 +801,7 @@ namespace SSDWidget
             if (DriveInfoLog.CurrDev >= DriveInfoLog.TotDevCnt)
             {
                 DriveInfoLog.CurrDev = 0;
+                DriveInfoLog.CurrPart = 0;
             }
 
             // The callers show the drive once the list is made, so the list's own selection change
@@ -1106,6 +1113,7 @@ namespace SSDWidget
             if (DriveInfoLog.CurrPart == 0) return;
 
             DriveInfoLog.CurrPart--;
+            GenCapacityUsageChart();
             ShowCapacityUsageChart();
         }
 
@@ -1120,6 +1128,7 @@ namespace SSDWidget
             if (DriveInfoLog.CurrPart >= (DriveInfoLog.DriveLetterCnt[currdev]-1)) return;
 
             DriveInfoLog.CurrPart++;
+            GenCapacityUsageChart();
             ShowCapacityUsageChart();
         }
 
@@ -1159,6 +1168,7 @@ namespace SSDWidget
             DriveInfoLog.CurrDev = int.Parse(tmp);
 
             if (DriveInfoLog.CurrDev < 0) return;
+            DriveInfoLog.CurrPart = 0;
             OnWindowDriveInfo();
         }
 
@@ -1173,6 +1183,8 @@ namespace SSDWidget
             btn_voltage_refresh.IsDefault = true;
             btn_voltage_refresh.IsEnabled = false;
             ShowVoltageStatus();
+            btn_voltage_refresh.IsDefault = false;
+            btn_voltage_refresh.IsEnabled = true;
         }
     }
 }
