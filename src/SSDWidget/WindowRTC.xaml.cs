@@ -138,6 +138,7 @@ namespace SSDWidget
 			{
 				WindowMessageDialog dialog = new WindowMessageDialog("Please disable Countdown Shutdown Alarm before setting.", false);
 				dialog.ShowDialog();
+				e.Handled = true;
 			}
 		}
 
@@ -147,6 +148,7 @@ namespace SSDWidget
 			{
 				WindowMessageDialog dialog = new WindowMessageDialog("Please disable Periodic Alarm before setting.", false);
 				dialog.ShowDialog();
+				e.Handled = true;
 			}
 		}
 
@@ -156,6 +158,7 @@ namespace SSDWidget
 			{
 				WindowMessageDialog dialog = new WindowMessageDialog("Please disable Specific Alarm before setting.", false);
 				dialog.ShowDialog();
+				e.Handled = true;
 			}
 		}
 
@@ -785,7 +788,7 @@ namespace SSDWidget
 			bool satChecked2 = false;
 
 
-			if (checkBox_SelPeriodicShutdown.IsChecked.Value == false && checkBox_SelPeriodicBoot.IsChecked.Value == false)
+			if (checkBox_PeriodicBootShutdown.IsChecked.Value == true && checkBox_SelPeriodicShutdown.IsChecked.Value == false && checkBox_SelPeriodicBoot.IsChecked.Value == false)
 			{
 				checkBox_PeriodicBootShutdown.IsChecked = false;
 
@@ -794,7 +797,7 @@ namespace SSDWidget
 				return;
 			}
 
-			if (checkBox_SelPeriodicBoot.IsChecked.Value == true && checkBox_SelPeriodicShutdown.IsChecked.Value == true && comboBox_PeriodicBootHour.SelectedIndex == comboBox_PeriodicShutdownHour.SelectedIndex && comboBox_PeriodicBootMin.SelectedIndex == comboBox_PeriodicShutdownMin.SelectedIndex)
+			if (checkBox_PeriodicBootShutdown.IsChecked.Value == true && checkBox_SelPeriodicBoot.IsChecked.Value == true && checkBox_SelPeriodicShutdown.IsChecked.Value == true && comboBox_PeriodicBootHour.SelectedIndex == comboBox_PeriodicShutdownHour.SelectedIndex && comboBox_PeriodicBootMin.SelectedIndex == comboBox_PeriodicShutdownMin.SelectedIndex)
 			{
 				if ((checkBox_PeriodicBootMon.IsChecked.Value == true && checkBox_PeriodicShutdownMon.IsChecked.Value == true) || (checkBox_PeriodicBootTue.IsChecked.Value == true && checkBox_PeriodicShutdownTue.IsChecked.Value == true) || (checkBox_PeriodicBootWed.IsChecked.Value == true && checkBox_PeriodicShutdownWed.IsChecked.Value == true) || (checkBox_PeriodicBootThu.IsChecked.Value == true && checkBox_PeriodicShutdownThu.IsChecked.Value == true) || (checkBox_PeriodicBootFri.IsChecked.Value == true && checkBox_PeriodicShutdownFri.IsChecked.Value == true) || (checkBox_PeriodicBootSat.IsChecked.Value == true && checkBox_PeriodicShutdownSat.IsChecked.Value == true) || (checkBox_PeriodicBootSun.IsChecked.Value == true && checkBox_PeriodicShutdownSun.IsChecked.Value == true))
 				{
@@ -852,6 +855,7 @@ namespace SSDWidget
 
 				WindowMessageDialog dialog2 = new WindowMessageDialog(msg, false);
 				dialog2.ShowDialog();
+				ret = 0;
 			}
 
 
@@ -1103,6 +1107,18 @@ namespace SSDWidget
 			Properties.Settings.Default.Save();
 		}
 
+		/// <summary>
+		/// The first month from the given one that has specific_day; a shorter month is passed over.
+		/// </summary>
+		private DateTime SpecifcShutdownMonth(DateTime month)
+		{
+			while (specific_day > DateTime.DaysInMonth(month.Year, month.Month))
+			{
+				month = month.AddMonths(1);
+			}
+			return month;
+		}
+
 		public void SpecifcBootShutdownContinue()
 		{
 			specific_min = int.Parse(comboBox_SpecifcBootShutdownMin.SelectedValue.ToString());
@@ -1112,12 +1128,12 @@ namespace SSDWidget
 			DateTime now = Convert.ToDateTime(System.DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss"));
 
 
-			DateTime target = Convert.ToDateTime(string.Format("{0:yyyy/MM}/{1:00} {2:00}:{3:00}:{4:00}", System.DateTime.Now, specific_day, specific_hour, specific_min, 0));
+			DateTime target = Convert.ToDateTime(string.Format("{0:yyyy/MM}/{1:00} {2:00}:{3:00}:{4:00}", SpecifcShutdownMonth(System.DateTime.Now), specific_day, specific_hour, specific_min, 0));
 			specific_shutdown_timercount = target.Subtract(now).TotalSeconds;
 
 			if (specific_shutdown_timercount < 0)
 			{
-				target = Convert.ToDateTime(string.Format("{0:yyyy/MM}/{1:00} {2:00}:{3:00}:{4:00}", System.DateTime.Now.AddMonths(1), specific_day, specific_hour, specific_min, 0));
+				target = Convert.ToDateTime(string.Format("{0:yyyy/MM}/{1:00} {2:00}:{3:00}:{4:00}", SpecifcShutdownMonth(System.DateTime.Now.AddMonths(1)), specific_day, specific_hour, specific_min, 0));
 				specific_shutdown_timercount = target.Subtract(now).TotalSeconds;
 			}
 
@@ -1187,6 +1203,7 @@ namespace SSDWidget
 
 				WindowMessageDialog dialog2 = new WindowMessageDialog(msg, false);
 				dialog2.ShowDialog();
+				ret = 0;
 			}
 
 
@@ -1200,12 +1217,12 @@ namespace SSDWidget
 
 				DateTime now = Convert.ToDateTime(System.DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss"));
 
-				DateTime target = Convert.ToDateTime(string.Format("{0:yyyy/MM}/{1:00} {2:00}:{3:00}:{4:00}", System.DateTime.Now, specific_day, specific_hour, specific_min, 0));
+				DateTime target = Convert.ToDateTime(string.Format("{0:yyyy/MM}/{1:00} {2:00}:{3:00}:{4:00}", SpecifcShutdownMonth(System.DateTime.Now), specific_day, specific_hour, specific_min, 0));
 				specific_shutdown_timercount = target.Subtract(now).TotalSeconds;
 
 				if (specific_shutdown_timercount < 0)
 				{
-					target = Convert.ToDateTime(string.Format("{0:yyyy/MM}/{1:00} {2:00}:{3:00}:{4:00}", System.DateTime.Now.AddMonths(1), specific_day, specific_hour, specific_min, 0));
+					target = Convert.ToDateTime(string.Format("{0:yyyy/MM}/{1:00} {2:00}:{3:00}:{4:00}", SpecifcShutdownMonth(System.DateTime.Now.AddMonths(1)), specific_day, specific_hour, specific_min, 0));
 					specific_shutdown_timercount = target.Subtract(now).TotalSeconds;
 				}
 			}
@@ -1302,6 +1319,7 @@ namespace SSDWidget
 			{
 				WindowMessageDialog dialog = new WindowMessageDialog("Please disable Alarm of Periodic before setting.", false);
 				dialog.ShowDialog();
+				e.Handled = true;
 			}
 		}
 	}
