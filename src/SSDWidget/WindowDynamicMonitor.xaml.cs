@@ -303,6 +303,7 @@ namespace SSDWidget
             Array.Clear(dataSeriesB, 0, 60);
             Array.Clear(AverageSerialDataA, 0, 60);
             Array.Clear(AverageSerialDataB, 0, 60);
+            Array.Clear(timeStamps, 0, 60);
             label_Write.Content = "";
             label_Read.Content  = "";
             File.Delete("XYChart.jpg");
@@ -322,6 +323,7 @@ namespace SSDWidget
             rec_Read.Visibility = Visibility.Visible;
             label_YAxisTitle.Visibility = Visibility.Visible;
             label_XAxisTitle.Visibility = Visibility.Visible;
+            nextDataTime = DateTime.Now;
             timer.Start();
             isRunning = true;
 

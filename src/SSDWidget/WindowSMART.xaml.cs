@@ -166,6 +166,7 @@ namespace SSDWidget
                 return;
             }
 
+            isOngoing = true;
             ThreadPool.QueueUserWorkItem(o =>
             {
                 switch (DoSelfTest(DefShorTest, PrgBar_STS, Btn_Short_Self_Test, Btn_Short_Test_Abort))
@@ -192,6 +193,7 @@ namespace SSDWidget
                 return;
             }
 
+            isOngoing = true;
             ThreadPool.QueueUserWorkItem(o =>
             {
 
