@@ -57,8 +57,8 @@ namespace SSDWidget
 
         public void SetLocate(double top, double left)
         {
-            Top = top + (ActualHeight - ActualHeight) / 2 + 168;
-            Left = left + (ActualWidth - ActualWidth) / 2;
+            Top = top + 168;
+            Left = left;
         }
 
         public void SetDriveModelLabel()

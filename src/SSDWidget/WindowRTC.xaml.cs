@@ -102,8 +102,8 @@ namespace SSDWidget
 
 		public void SetLocate(double top, double left)
 		{
-			this.Top = top + (this.ActualHeight - this.ActualHeight) / 2 + 168;
-			this.Left = left + (this.ActualWidth - this.ActualWidth) / 2;
+			this.Top = top + 168;
+			this.Left = left;
 		}
 
 
