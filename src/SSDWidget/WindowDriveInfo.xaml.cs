@@ -453,9 +453,7 @@ namespace SSDWidget
         public void ShowLifetimeStatus()
         {
             int currdev = DriveInfoLog.CurrDev;
-            int percent = 100;
-
-            percent = LifetimeStatusLog.percentage[currdev];
+            int percent = LifetimeStatusLog.percentage[currdev];
 
             BitmapImage bi = new BitmapImage();
 
@@ -586,13 +584,13 @@ namespace SSDWidget
             double min;
             int i;
 
-            min = (double)CoreAnalyzerWorkload.gTotalAbnVoltCntSum[currdev, 0];
+            min = CoreAnalyzerWorkload.gTotalAbnVoltCntSum[currdev, 0];
 
             for (i = 1; i < 168; i++)
             {
-                if (min > (double)CoreAnalyzerWorkload.gTotalAbnVoltCntSum[currdev, i])
+                if (min > CoreAnalyzerWorkload.gTotalAbnVoltCntSum[currdev, i])
                 {
-                    min = (double)CoreAnalyzerWorkload.gTotalAbnVoltCntSum[currdev, i];
+                    min = CoreAnalyzerWorkload.gTotalAbnVoltCntSum[currdev, i];
                 }
             }
 
@@ -605,13 +603,13 @@ namespace SSDWidget
             double max;
             int i;
 
-            max = (double)CoreAnalyzerWorkload.gTotalAbnVoltCntSum[currdev, 0];
+            max = CoreAnalyzerWorkload.gTotalAbnVoltCntSum[currdev, 0];
 
             for (i = 1; i < 168; i++)
             {
-                if (max < (double)CoreAnalyzerWorkload.gTotalAbnVoltCntSum[currdev, i])
+                if (max < CoreAnalyzerWorkload.gTotalAbnVoltCntSum[currdev, i])
                 {
-                    max = (double)CoreAnalyzerWorkload.gTotalAbnVoltCntSum[currdev, i];
+                    max = CoreAnalyzerWorkload.gTotalAbnVoltCntSum[currdev, i];
                 }
             }
 
@@ -632,9 +630,9 @@ namespace SSDWidget
             this.Grid_CoreVolt.Visibility   = Visibility.Visible;
             this.Grid_4KAlignment.Visibility = Visibility.Collapsed;
 
-            dMaxVoltcount = (double)FindMaxAbnVoltCnt();
-            dMinVoltcount = (double)FindMinAbnVoltCnt();
-            dTotVoltCount = (double)dMaxVoltcount - (double)dMinVoltcount;
+            dMaxVoltcount = FindMaxAbnVoltCnt();
+            dMinVoltcount = FindMinAbnVoltCnt();
+            dTotVoltCount = dMaxVoltcount - dMinVoltcount;
 
             label_AbnormalVoltageCount.Content = dTotVoltCount;
 
@@ -728,9 +726,7 @@ namespace SSDWidget
 
         protected void GenPieChart(String FileName, double used, double free)
         {
-            double[] data = new double[] { 75, 25 };
-            data[0] = used;
-            data[1] = free;
+            double[] data = new double[] { used, free };
 
             string used_string = FindResource("Used").ToString();
             string free_string = FindResource("Free").ToString();
@@ -777,11 +773,10 @@ namespace SSDWidget
                     continue;
                 }
 
-                IntPtr p;
-                p = new IntPtr();
+                IntPtr p = new IntPtr();
 
                 lpDLLGetDriveInfo(ref p);
-                driveInfo[0] = (DRIVE_INFO)Marshal.PtrToStructure((IntPtr)p + 0, typeof(DRIVE_INFO));
+                driveInfo[0] = (DRIVE_INFO)Marshal.PtrToStructure(p, typeof(DRIVE_INFO));
 
                 Int32 i = DriveInfoLog.TotDevCnt;
                 SaveDriveInfo(i);
@@ -953,8 +948,7 @@ namespace SSDWidget
 
         private void GetHealthStatus(Int32 i)
         {
-                IntPtr p;
-                p = new IntPtr();
+            IntPtr p = new IntPtr();
             
             if (DriveInfoLog.busType[i] == (Int32)DRIVE_BUS_TYPE.BUS_TYPE_NVME)
             {
@@ -977,7 +971,7 @@ namespace SSDWidget
                                     DriveInfoLog.PECycle[i]);
             }
 
-            healthStatus[0] = (HEALTH_STATUS)Marshal.PtrToStructure((IntPtr)p + 0, typeof(HEALTH_STATUS));
+            healthStatus[0] = (HEALTH_STATUS)Marshal.PtrToStructure(p, typeof(HEALTH_STATUS));
 
             HeathStatusLog.percentage[i] = healthStatus[0].percentage;
             HeathStatusLog.status[i] = healthStatus[0].status;
@@ -986,8 +980,7 @@ namespace SSDWidget
 
         private void GetLifetimeStatus(Int32 i)
         {
-                IntPtr p;
-                p = new IntPtr();
+            IntPtr p = new IntPtr();
 
 
             if (DriveInfoLog.busType[i] == (Int32)DRIVE_BUS_TYPE.BUS_TYPE_NVME)
@@ -1003,7 +996,7 @@ namespace SSDWidget
                                     DriveInfoLog.PowerOnHours[i]);
             }                
 
-            lifetimeStatus[0] = (LIFETIME_STATUS)Marshal.PtrToStructure((IntPtr)p + 0, typeof(LIFETIME_STATUS));
+            lifetimeStatus[0] = (LIFETIME_STATUS)Marshal.PtrToStructure(p, typeof(LIFETIME_STATUS));
 
             LifetimeStatusLog.lifetime[i] = lifetimeStatus[0].lifetime;
             LifetimeStatusLog.percentage[i] = lifetimeStatus[0].percentage;
@@ -1011,11 +1004,10 @@ namespace SSDWidget
         }
         private void GetWorkLoadStatus(Int32 i)
         {
-                IntPtr p;
-                p = new IntPtr();
+            IntPtr p = new IntPtr();
 
             lpDLLGetWorkloadStatus(ref p, DriveInfoLog.SerialNumber[i], i, DriveInfoLog.TotalSectorWrite[i]);
-            workloadStatus[0] = (WORKLOAD_STATUS)Marshal.PtrToStructure((IntPtr)p + 0, typeof(WORKLOAD_STATUS));
+            workloadStatus[0] = (WORKLOAD_STATUS)Marshal.PtrToStructure(p, typeof(WORKLOAD_STATUS));
 
             WorkloadStatusLog.Today[i] = workloadStatus[0].Today;
             WorkloadStatusLog.Daily[i] = workloadStatus[0].Daily;
@@ -1025,14 +1017,13 @@ namespace SSDWidget
         
         private void GetTRIMPara(Int32 i)
         {
-                IntPtr p;
-                p = new IntPtr();
+            IntPtr p = new IntPtr();
             Int32 j = 1;
             Int32[] ofst = new Int32[10];
             for (int k = 0; k <= driveInfo[0].DriveLetterCnt; k++)
             {
                 lpDLLGetTRIMInfo(ref p, DriveInfoLog.Phyno[i], k, DriveInfoLog.DriveLetter[i, k]);
-                trimPara[0] = (TRIM_PARAM)Marshal.PtrToStructure((IntPtr)p + 0, typeof(TRIM_PARAM));
+                trimPara[0] = (TRIM_PARAM)Marshal.PtrToStructure(p, typeof(TRIM_PARAM));
                 if (k < driveInfo[0].DriveLetterCnt)
                 {
                     DriveInfoLog.PartitionNumber[i, k] = trimPara[0].PartitionNumber;
@@ -1049,12 +1040,11 @@ namespace SSDWidget
         }
         private void CoreAnalyzerReadSMARTLog(Int32 i)
         {
-                IntPtr p;
-                p = new IntPtr();
+            IntPtr p = new IntPtr();
 
             lpDLLCoreAnalyzerCalculateWorkload(DriveInfoLog.Phyno[i], ref p);
 
-            coreanalyzerWorkload[0] = (CORE_ANALYZER_WORKLOAD)Marshal.PtrToStructure((IntPtr)p + 0, typeof(CORE_ANALYZER_WORKLOAD));
+            coreanalyzerWorkload[0] = (CORE_ANALYZER_WORKLOAD)Marshal.PtrToStructure(p, typeof(CORE_ANALYZER_WORKLOAD));
 
             CoreAnalyzerWorkload.gTotalCmdSumSum[i, 0] = coreanalyzerWorkload[0].gTotalCmdSumSum[0];
             CoreAnalyzerWorkload.gTotalCmdSumSum[i, 1] = coreanalyzerWorkload[0].gTotalCmdSumSum[1];
@@ -1161,11 +1151,11 @@ namespace SSDWidget
 
         private void ComboBox_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            string tmp = ComboUtil.GetItem(sender as ComboBox).Value;
+            string value = ComboUtil.GetItem(sender as ComboBox).Value;
 
-            if (tmp == "") return;
+            if (value == "") return;
 
-            DriveInfoLog.CurrDev = int.Parse(tmp);
+            DriveInfoLog.CurrDev = int.Parse(value);
 
             if (DriveInfoLog.CurrDev < 0) return;
             DriveInfoLog.CurrPart = 0;
@@ -1174,8 +1164,8 @@ namespace SSDWidget
 
         private void SetDriveModelDisplay(WindowSMART window_smart)
         {
-            string strDriveHealthStatusDisplay = "Disk " + DriveInfoLog.Phyno[DriveInfoLog.CurrDev] + "     " + DriveInfoLog.ModelName[DriveInfoLog.CurrDev];
-            window_smart.label_ModelName.Content = strDriveHealthStatusDisplay;
+            string strDriveModelDisplay = "Disk " + DriveInfoLog.Phyno[DriveInfoLog.CurrDev] + "     " + DriveInfoLog.ModelName[DriveInfoLog.CurrDev];
+            window_smart.label_ModelName.Content = strDriveModelDisplay;
         }
 
         private void btn_voltage_refresh_Click(object sender, RoutedEventArgs e)
