@@ -54,7 +54,7 @@ namespace SSDWidget
         {
             String label_str = this.FindResource("Disk").ToString() + " " + DriveInfoLog.Phyno[DriveInfoLog.CurrDev] + "     " + DriveInfoLog.ModelName[DriveInfoLog.CurrDev];
             label_ModelName.Content = label_str;
-            if (DriveInfoLog.busType[DriveInfoLog.CurrDev] == 17) //nvme
+            if (DriveInfoLog.busType[DriveInfoLog.CurrDev] == (int)DRIVE_BUS_TYPE.BUS_TYPE_NVME)
 	        {
                 this.dataGrid_NVMeSMARTable.IsEnabled = true;
                 this.dataGrid_NVMeSMARTable.Visibility = System.Windows.Visibility.Visible;
