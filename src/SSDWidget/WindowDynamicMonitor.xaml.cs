@@ -48,7 +48,7 @@ namespace SSDWidget
         public WindowDynamicMonitor()
         {
             InitializeComponent();
-            FrmRealTimeDemo_Load();
+            InitializeTimer();
             
             Btn_Monitor_Stop.IsEnabled = false;
             Btn_Monitor_Stop.Visibility = Visibility.Hidden;
@@ -73,11 +73,11 @@ namespace SSDWidget
             label_ModelName.Content = Model;
         }
 
-        private void FrmRealTimeDemo_Load()
+        private void InitializeTimer()
         {
             // Set up the timer
             timer = new Forms.Timer();
-            timer.Interval = (timeinterval);
+            timer.Interval = timeinterval;
             timer.Tick += timer_Tick;
 
             // Set the timeStamps to provide the initial x-coordinates
@@ -89,20 +89,14 @@ namespace SSDWidget
         /// This calls the data source to get the next set of values, and appends them to the
         /// real time data series.
         /// </summary>
-        private void dataRateTimer_Tick()
+        private void AppendNextData()
         {
-            double readD8k = 0, writeDSk = 0;
-            ulong readBytes = 0;
-
             ulong writeBytePerSec = GetWriteBytePerSec();
-            readBytes = GetReadBytePerSec();
-
-            writeDSk = writeBytePerSec;
-            readD8k = readBytes;
+            ulong readBytePerSec = GetReadBytePerSec();
 
             // add data into the array
-            shiftData(dataSeriesA, writeDSk);
-            shiftData(dataSeriesB, readD8k);
+            shiftData(dataSeriesA, writeBytePerSec);
+            shiftData(dataSeriesB, readBytePerSec);
             shiftDate(timeStamps, nextDataTime);
             
             
@@ -132,12 +126,7 @@ namespace SSDWidget
         }
         private double currentData(double[] data)
         {
-            double current_data = data[data.Length - 1];
-
-            if (current_data > 0)
-                current_data = current_data;
-
-            return current_data;
+            return data[data.Length - 1];
         }
 
         private double TotalData(double[] data)
@@ -160,10 +149,7 @@ namespace SSDWidget
         /// <returns></returns>
         private ulong GetTotalSectorWrite(int phyno, int busType, int scsiCmdSupportType)
         {
-            ulong totalSectorWrite = 0;
-
-            totalSectorWrite = lpDLLGetTotalSectorWrite(phyno, busType, scsiCmdSupportType);
-            return totalSectorWrite;
+            return lpDLLGetTotalSectorWrite(phyno, busType, scsiCmdSupportType);
         }
 
 
@@ -175,8 +161,7 @@ namespace SSDWidget
             //Name of the counter - in our case we want to see "Disk  Write Bytes/sec"
             diskWritesPerformanceCounter.CounterName = "Disk Write Bytes/sec";
 
-            string strPhyno = "";
-            strPhyno = DriveInfoLog.Phyno[CurrDev].ToString();
+            string strPhyno = DriveInfoLog.Phyno[CurrDev].ToString();
 
             for (int i = 0; i < DriveInfoLog.DriveLetterCnt[CurrDev]; i++)
             {
@@ -194,8 +179,7 @@ namespace SSDWidget
             //Name of the counter - in our case we want to see "Disk  Read Bytes/sec"
             diskReadsPerformanceCounter.CounterName = "Disk Read Bytes/sec";
 
-            string strPhyno = "";
-            strPhyno = DriveInfoLog.Phyno[CurrDev].ToString();
+            string strPhyno = DriveInfoLog.Phyno[CurrDev].ToString();
 
             for (int i = 0; i < DriveInfoLog.DriveLetterCnt[CurrDev]; i++)
             {
@@ -262,12 +246,6 @@ namespace SSDWidget
 
         public void ShowXYChart()
         {
-            int currentIndex;
-            int partitionindex;
-
-            currentIndex = DriveInfoLog.CurrDev;
-            partitionindex = DriveInfoLog.CurrPart;
-
             FileStream fs = new System.IO.FileStream("XYChart.jpg", FileMode.Open);
 
             BitmapImage bi = new BitmapImage();
@@ -299,11 +277,11 @@ namespace SSDWidget
 
             timer.Stop();
             isRunning = false;
-            Array.Clear(dataSeriesA, 0, 60);
-            Array.Clear(dataSeriesB, 0, 60);
-            Array.Clear(AverageSerialDataA, 0, 60);
-            Array.Clear(AverageSerialDataB, 0, 60);
-            Array.Clear(timeStamps, 0, 60);
+            Array.Clear(dataSeriesA, 0, sampleSize);
+            Array.Clear(dataSeriesB, 0, sampleSize);
+            Array.Clear(AverageSerialDataA, 0, sampleSize);
+            Array.Clear(AverageSerialDataB, 0, sampleSize);
+            Array.Clear(timeStamps, 0, sampleSize);
             label_Write.Content = "";
             label_Read.Content  = "";
             File.Delete("XYChart.jpg");
@@ -332,15 +310,15 @@ namespace SSDWidget
         }
         private void timer_Tick(object sender, EventArgs e)
         {
-            dataRateTimer_Tick();
+            AppendNextData();
             GenXYChart();
             ShowXYChart();
         }
 
         private void Stop_Workload_Monitor_Click(object sender, RoutedEventArgs e)
         {
-            WindowMessageDialog g_Message_Window = new WindowMessageDialog(FindResource("The monitor process will be stop, do you want to continue?").ToString(), true);
-            if (!(bool)(g_Message_Window.ShowDialog()))
+            WindowMessageDialog dialog = new WindowMessageDialog(FindResource("The monitor process will be stop, do you want to continue?").ToString(), true);
+            if (!(bool)dialog.ShowDialog())
                 return;
 
             Btn_Monitor_Start.IsEnabled = true;
