@@ -653,7 +653,7 @@ namespace SSDWidget
 			if (sunChecked)
 			{
 				DateTime target = Convert.ToDateTime(string.Format("{0:yyyy/MM/dd} {1:00}:{2:00}:{3:00}", System.DateTime.Now, periodic_shutdown_hour, periodic_shutdown_min, 0));
-				target = target.AddDays(Convert.ToInt32(0 - Convert.ToInt32(now.DayOfWeek)));
+				target = target.AddDays(0 - (int)now.DayOfWeek);
 
 				periodic_shutdown_timercount_sun = target.Subtract(now).TotalSeconds;
 
@@ -669,7 +669,7 @@ namespace SSDWidget
 			if (monChecked)
 			{
 				DateTime target = Convert.ToDateTime(string.Format("{0:yyyy/MM/dd} {1:00}:{2:00}:{3:00}", System.DateTime.Now, periodic_shutdown_hour, periodic_shutdown_min, 0));
-				target = target.AddDays(Convert.ToInt32(1 - Convert.ToInt32(now.DayOfWeek)));
+				target = target.AddDays(1 - (int)now.DayOfWeek);
 
 				periodic_shutdown_timercount_mon = target.Subtract(now).TotalSeconds;
 
@@ -685,7 +685,7 @@ namespace SSDWidget
 			if (tueChecked)
 			{
 				DateTime target = Convert.ToDateTime(string.Format("{0:yyyy/MM/dd} {1:00}:{2:00}:{3:00}", System.DateTime.Now, periodic_shutdown_hour, periodic_shutdown_min, 0));
-				target = target.AddDays(Convert.ToInt32(2 - Convert.ToInt32(now.DayOfWeek)));
+				target = target.AddDays(2 - (int)now.DayOfWeek);
 
 				periodic_shutdown_timercount_tue = target.Subtract(now).TotalSeconds;
 
@@ -701,7 +701,7 @@ namespace SSDWidget
 			if (wedChecked)
 			{
 				DateTime target = Convert.ToDateTime(string.Format("{0:yyyy/MM/dd} {1:00}:{2:00}:{3:00}", System.DateTime.Now, periodic_shutdown_hour, periodic_shutdown_min, 0));
-				target = target.AddDays(Convert.ToInt32(3 - Convert.ToInt32(now.DayOfWeek)));
+				target = target.AddDays(3 - (int)now.DayOfWeek);
 
 				periodic_shutdown_timercount_wed = target.Subtract(now).TotalSeconds;
 
@@ -717,7 +717,7 @@ namespace SSDWidget
 			if (thuChecked)
 			{
 				DateTime target = Convert.ToDateTime(string.Format("{0:yyyy/MM/dd} {1:00}:{2:00}:{3:00}", System.DateTime.Now, periodic_shutdown_hour, periodic_shutdown_min, 0));
-				target = target.AddDays(Convert.ToInt32(4 - Convert.ToInt32(now.DayOfWeek)));
+				target = target.AddDays(4 - (int)now.DayOfWeek);
 
 				periodic_shutdown_timercount_thu = target.Subtract(now).TotalSeconds;
 
@@ -733,7 +733,7 @@ namespace SSDWidget
 			if (friChecked)
 			{
 				DateTime target = Convert.ToDateTime(string.Format("{0:yyyy/MM/dd} {1:00}:{2:00}:{3:00}", System.DateTime.Now, periodic_shutdown_hour, periodic_shutdown_min, 0));
-				target = target.AddDays(Convert.ToInt32(5 - Convert.ToInt32(now.DayOfWeek)));
+				target = target.AddDays(5 - (int)now.DayOfWeek);
 
 				periodic_shutdown_timercount_fri = target.Subtract(now).TotalSeconds;
 
@@ -749,7 +749,7 @@ namespace SSDWidget
 			if (satChecked)
 			{
 				DateTime target = Convert.ToDateTime(string.Format("{0:yyyy/MM/dd} {1:00}:{2:00}:{3:00}", System.DateTime.Now, periodic_shutdown_hour, periodic_shutdown_min, 0));
-				target = target.AddDays(Convert.ToInt32(6 - Convert.ToInt32(now.DayOfWeek)));
+				target = target.AddDays(6 - (int)now.DayOfWeek);
 
 				periodic_shutdown_timercount_sat = target.Subtract(now).TotalSeconds;
 
@@ -779,13 +779,13 @@ namespace SSDWidget
 			bool friChecked = false;
 			bool satChecked = false;
 
-			bool sunChecked2 = false;
-			bool monChecked2 = false;
-			bool tueChecked2 = false;
-			bool wedChecked2 = false;
-			bool thuChecked2 = false;
-			bool friChecked2 = false;
-			bool satChecked2 = false;
+			bool sunBootChecked = false;
+			bool monBootChecked = false;
+			bool tueBootChecked = false;
+			bool wedBootChecked = false;
+			bool thuBootChecked = false;
+			bool friBootChecked = false;
+			bool satBootChecked = false;
 
 
 			if (checkBox_PeriodicBootShutdown.IsChecked.Value == true && checkBox_SelPeriodicShutdown.IsChecked.Value == false && checkBox_SelPeriodicBoot.IsChecked.Value == false)
@@ -888,7 +888,7 @@ namespace SSDWidget
 				if (sunChecked)
 				{
 					DateTime target = Convert.ToDateTime(string.Format("{0:yyyy/MM/dd} {1:00}:{2:00}:{3:00}", System.DateTime.Now, periodic_shutdown_hour, periodic_shutdown_min, 0));
-					target = target.AddDays(Convert.ToInt32(0 - Convert.ToInt32(now.DayOfWeek)));
+					target = target.AddDays(0 - (int)now.DayOfWeek);
 
 					periodic_shutdown_timercount_sun = target.Subtract(now).TotalSeconds;
 
@@ -902,7 +902,7 @@ namespace SSDWidget
 				if (monChecked)
 				{
 					DateTime target = Convert.ToDateTime(string.Format("{0:yyyy/MM/dd} {1:00}:{2:00}:{3:00}", System.DateTime.Now, periodic_shutdown_hour, periodic_shutdown_min, 0));
-					target = target.AddDays(Convert.ToInt32(1 - Convert.ToInt32(now.DayOfWeek)));
+					target = target.AddDays(1 - (int)now.DayOfWeek);
 
 					periodic_shutdown_timercount_mon = target.Subtract(now).TotalSeconds;
 
@@ -916,7 +916,7 @@ namespace SSDWidget
 				if (tueChecked)
 				{
 					DateTime target = Convert.ToDateTime(string.Format("{0:yyyy/MM/dd} {1:00}:{2:00}:{3:00}", System.DateTime.Now, periodic_shutdown_hour, periodic_shutdown_min, 0));
-					target = target.AddDays(Convert.ToInt32(2 - Convert.ToInt32(now.DayOfWeek)));
+					target = target.AddDays(2 - (int)now.DayOfWeek);
 
 					periodic_shutdown_timercount_tue = target.Subtract(now).TotalSeconds;
 
@@ -930,7 +930,7 @@ namespace SSDWidget
 				if (wedChecked)
 				{
 					DateTime target = Convert.ToDateTime(string.Format("{0:yyyy/MM/dd} {1:00}:{2:00}:{3:00}", System.DateTime.Now, periodic_shutdown_hour, periodic_shutdown_min, 0));
-					target = target.AddDays(Convert.ToInt32(3 - Convert.ToInt32(now.DayOfWeek)));
+					target = target.AddDays(3 - (int)now.DayOfWeek);
 
 					periodic_shutdown_timercount_wed = target.Subtract(now).TotalSeconds;
 
@@ -944,7 +944,7 @@ namespace SSDWidget
 				if (thuChecked)
 				{
 					DateTime target = Convert.ToDateTime(string.Format("{0:yyyy/MM/dd} {1:00}:{2:00}:{3:00}", System.DateTime.Now, periodic_shutdown_hour, periodic_shutdown_min, 0));
-					target = target.AddDays(Convert.ToInt32(4 - Convert.ToInt32(now.DayOfWeek)));
+					target = target.AddDays(4 - (int)now.DayOfWeek);
 
 					periodic_shutdown_timercount_thu = target.Subtract(now).TotalSeconds;
 
@@ -958,7 +958,7 @@ namespace SSDWidget
 				if (friChecked)
 				{
 					DateTime target = Convert.ToDateTime(string.Format("{0:yyyy/MM/dd} {1:00}:{2:00}:{3:00}", System.DateTime.Now, periodic_shutdown_hour, periodic_shutdown_min, 0));
-					target = target.AddDays(Convert.ToInt32(5 - Convert.ToInt32(now.DayOfWeek)));
+					target = target.AddDays(5 - (int)now.DayOfWeek);
 
 					periodic_shutdown_timercount_fri = target.Subtract(now).TotalSeconds;
 
@@ -972,7 +972,7 @@ namespace SSDWidget
 				if (satChecked)
 				{
 					DateTime target = Convert.ToDateTime(string.Format("{0:yyyy/MM/dd} {1:00}:{2:00}:{3:00}", System.DateTime.Now, periodic_shutdown_hour, periodic_shutdown_min, 0));
-					target = target.AddDays(Convert.ToInt32(6 - Convert.ToInt32(now.DayOfWeek)));
+					target = target.AddDays(6 - (int)now.DayOfWeek);
 
 					periodic_shutdown_timercount_sat = target.Subtract(now).TotalSeconds;
 
@@ -990,15 +990,15 @@ namespace SSDWidget
 				periodic_boot_min = int.Parse(comboBox_PeriodicBootMin.SelectedValue.ToString());
 				periodic_boot_hour = int.Parse(comboBox_PeriodicBootHour.SelectedValue.ToString());
 
-				sunChecked2 = checkBox_PeriodicBootSun.IsChecked.Value;
-				monChecked2 = checkBox_PeriodicBootMon.IsChecked.Value;
-				tueChecked2 = checkBox_PeriodicBootTue.IsChecked.Value;
-				wedChecked2 = checkBox_PeriodicBootWed.IsChecked.Value;
-				thuChecked2 = checkBox_PeriodicBootThu.IsChecked.Value;
-				friChecked2 = checkBox_PeriodicBootFri.IsChecked.Value;
-				satChecked2 = checkBox_PeriodicBootSat.IsChecked.Value;
+				sunBootChecked = checkBox_PeriodicBootSun.IsChecked.Value;
+				monBootChecked = checkBox_PeriodicBootMon.IsChecked.Value;
+				tueBootChecked = checkBox_PeriodicBootTue.IsChecked.Value;
+				wedBootChecked = checkBox_PeriodicBootWed.IsChecked.Value;
+				thuBootChecked = checkBox_PeriodicBootThu.IsChecked.Value;
+				friBootChecked = checkBox_PeriodicBootFri.IsChecked.Value;
+				satBootChecked = checkBox_PeriodicBootSat.IsChecked.Value;
 
-				if (sunChecked2 == false && monChecked2 == false && tueChecked2 == false && wedChecked2 == false && thuChecked2 == false && friChecked2 == false && satChecked2 == false)
+				if (sunBootChecked == false && monBootChecked == false && tueBootChecked == false && wedBootChecked == false && thuBootChecked == false && friBootChecked == false && satBootChecked == false)
 				{
 					checkBox_PeriodicBootShutdown.IsChecked = false;
 
@@ -1008,17 +1008,17 @@ namespace SSDWidget
 				}
 
 
-				int wada_bit = ((sunChecked2 ? 1 : 0) +
-							  (monChecked2 ? 2 : 0) +
-							  (tueChecked2 ? 4 : 0) +
-							  (wedChecked2 ? 8 : 0) +
-							  (thuChecked2 ? 16 : 0) +
-							  (friChecked2 ? 32 : 0) +
-							  (satChecked2 ? 64 : 0));
+				int alarm_week = ((sunBootChecked ? 1 : 0) +
+							  (monBootChecked ? 2 : 0) +
+							  (tueBootChecked ? 4 : 0) +
+							  (wedBootChecked ? 8 : 0) +
+							  (thuBootChecked ? 16 : 0) +
+							  (friBootChecked ? 32 : 0) +
+							  (satBootChecked ? 64 : 0));
 				int alarm_day = 0;
 				int cycle_alarm = 1;
 				int alarm_setting = 0;
-				ret = lpDLLRTC_SetAlarm(phyno, busType, alarm_day, wada_bit, periodic_boot_hour, periodic_boot_min, alarm_day, cycle_alarm, alarm_setting);
+				ret = lpDLLRTC_SetAlarm(phyno, busType, alarm_day, alarm_week, periodic_boot_hour, periodic_boot_min, alarm_day, cycle_alarm, alarm_setting);
 			}
 
 
