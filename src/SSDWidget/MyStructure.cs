@@ -16,13 +16,13 @@ namespace SSDWidget
     /// </summary>
     public class SMARTLog
     {
-        public static int[,] ID = new int[20, 30];
-        public static string[,] Attribute = new string[20, 30];
-        public static ulong[,] RawData = new ulong[20, 30];
+        public static int[,] ID = new int[DriveInfoLog.MaxDeviceNumber, 30];
+        public static string[,] Attribute = new string[DriveInfoLog.MaxDeviceNumber, 30];
+        public static ulong[,] RawData = new ulong[DriveInfoLog.MaxDeviceNumber, 30];
         /// <summary>
         /// A drive index above 19 or an entry index above 29 throws IndexOutOfRangeException.
         /// </summary>
-        public static int[] ItemCnt = new int[20];
+        public static int[] ItemCnt = new int[DriveInfoLog.MaxDeviceNumber];
 
     }
 
@@ -33,8 +33,7 @@ namespace SSDWidget
     public class DriveInfoLog
     {
         /// <summary>
-        /// The arrays below are sized with a literal 20 rather than this constant, so changing the
-        /// constant alone does not resize them.
+        /// The number of drive slots in every per-drive array of this file.
         /// </summary>
         public const int MaxDeviceNumber = 20;
         
@@ -42,118 +41,118 @@ namespace SSDWidget
         /// String slots start as null, so a reader of a drive that was never filled sees null, not
         /// an empty string.
         /// </summary>
-        public static string[] ModelName = new string[20];
+        public static string[] ModelName = new string[MaxDeviceNumber];
 
-        public static string[] SerialNumber = new string[20];
+        public static string[] SerialNumber = new string[MaxDeviceNumber];
 
-        public static string[] FirmwareVersion = new string[20];
+        public static string[] FirmwareVersion = new string[MaxDeviceNumber];
 
-        public static string[] SupportFeature = new string[20];
+        public static string[] SupportFeature = new string[MaxDeviceNumber];
         
-        public static string[] DriveSpeed = new string[20];
+        public static string[] DriveSpeed = new string[MaxDeviceNumber];
 
-        public static string[] SMARTVer = new string[20];
+        public static string[] SMARTVer = new string[MaxDeviceNumber];
 
-        public static string[] LastBackupTime = new string[20];
+        public static string[] LastBackupTime = new string[MaxDeviceNumber];
 
         /// <summary>
         /// DriveLetter, PartitionNumber, PartitionOffsetAddr, PartiFree and PartiTot each give 128
         /// slots per drive, indexed [drive, slot].
         /// </summary>
-        public static char[,] DriveLetter = new char[20, 128];
+        public static char[,] DriveLetter = new char[MaxDeviceNumber, 128];
 
-        public static int[] Phyno = new int[20];
+        public static int[] Phyno = new int[MaxDeviceNumber];
 
-        public static int[] RAIDIndex = new int[20];
+        public static int[] RAIDIndex = new int[MaxDeviceNumber];
 
-        public static int[] DriveLetterCnt = new int[20];
+        public static int[] DriveLetterCnt = new int[MaxDeviceNumber];
 
-        public static int[] PECycle = new int[20];
+        public static int[] PECycle = new int[MaxDeviceNumber];
         
-        public static int[] FlashType = new int[20];
+        public static int[] FlashType = new int[MaxDeviceNumber];
 
-        public static int[] Solution = new int[20];
+        public static int[] Solution = new int[MaxDeviceNumber];
 
-        public static int[] CoresnapshotMode = new int[20];
+        public static int[] CoresnapshotMode = new int[MaxDeviceNumber];
 
-        public static int[] CoresnapshotHasBeenRecoverd = new int[20];
+        public static int[] CoresnapshotHasBeenRecoverd = new int[MaxDeviceNumber];
 
-        public static int[] CoresnapshotLockMode = new int[20];
+        public static int[] CoresnapshotLockMode = new int[MaxDeviceNumber];
 
-        public static int[] Coresnapshot2PlusMode = new int[20];
+        public static int[] Coresnapshot2PlusMode = new int[MaxDeviceNumber];
 
-        public static int[] CoreSnapshotVersion = new int[20];
+        public static int[] CoreSnapshotVersion = new int[MaxDeviceNumber];
 
-        public static int[] FormFactor = new int[20];
+        public static int[] FormFactor = new int[MaxDeviceNumber];
 
-        public static int[,] PartitionNumber = new int[20, 128];
+        public static int[,] PartitionNumber = new int[MaxDeviceNumber, 128];
 
-        public static int[,] PartitionOffsetAddr = new int[20, 128];
+        public static int[,] PartitionOffsetAddr = new int[MaxDeviceNumber, 128];
 
         /// <summary>
         /// Every flag array starts false for all 20 drives until it is assigned.
         /// </summary>
-        public static bool[] isPartStartOffset4KAlignment = new bool[20];
+        public static bool[] isPartStartOffset4KAlignment = new bool[MaxDeviceNumber];
 
-        public static bool[] isCryptoScrambleSupport = new bool[20];
+        public static bool[] isCryptoScrambleSupport = new bool[MaxDeviceNumber];
 
-        public static bool[] isWriteProtctSupport = new bool[20];
+        public static bool[] isWriteProtctSupport = new bool[MaxDeviceNumber];
 
-        public static bool[] isCoresnapshotSupport = new bool[20];
+        public static bool[] isCoresnapshotSupport = new bool[MaxDeviceNumber];
 
-        public static bool[] isCoreAnalyzerSupport = new bool[20];
+        public static bool[] isCoreAnalyzerSupport = new bool[MaxDeviceNumber];
 
-        public static bool[] isVoltageDetectionSupport = new bool[20];
+        public static bool[] isVoltageDetectionSupport = new bool[MaxDeviceNumber];
 
-        public static bool[] isRTCSupport = new bool[20];
+        public static bool[] isRTCSupport = new bool[MaxDeviceNumber];
 
-        public static bool[] isDeviceSelfTestSupport = new bool[20];
+        public static bool[] isDeviceSelfTestSupport = new bool[MaxDeviceNumber];
 
-        public static bool[] isSecureEraseSupport = new bool[20];
+        public static bool[] isSecureEraseSupport = new bool[MaxDeviceNumber];
 
-        public static bool[] isTRIMSupport = new bool[20];
+        public static bool[] isTRIMSupport = new bool[MaxDeviceNumber];
 
-        public static bool[] isDuplicateCSMItem = new bool[20];
+        public static bool[] isDuplicateCSMItem = new bool[MaxDeviceNumber];
 
-        public static bool[] isHealthStatusSupport = new bool[20];
+        public static bool[] isHealthStatusSupport = new bool[MaxDeviceNumber];
 
-        public static bool[] isShowCoreSnapshotMessageDialog = new bool[20];
+        public static bool[] isShowCoreSnapshotMessageDialog = new bool[MaxDeviceNumber];
 
-        public static ulong[,] PartiFree = new ulong[20, 128];
+        public static ulong[,] PartiFree = new ulong[MaxDeviceNumber, 128];
 
-        public static ulong[,] PartiTot = new ulong[20, 128];
+        public static ulong[,] PartiTot = new ulong[MaxDeviceNumber, 128];
 
         /// <summary>
         /// Counter arrays start at 0, so a zero can mean either a real reading or a slot that was
         /// never written.
         /// </summary>
-        public static ulong[] LifetimeLeft = new ulong[20];
+        public static ulong[] LifetimeLeft = new ulong[MaxDeviceNumber];
 
-        public static ulong[] TotalSectorWrite = new ulong[20];
+        public static ulong[] TotalSectorWrite = new ulong[MaxDeviceNumber];
 
-        public static ulong[] AverageEraseCount = new ulong[20];
+        public static ulong[] AverageEraseCount = new ulong[MaxDeviceNumber];
 
-        public static ulong[] TotalLaterBadCount = new ulong[20];
+        public static ulong[] TotalLaterBadCount = new ulong[MaxDeviceNumber];
 
-        public static ulong[] BadBlockThreshold = new ulong[20];
+        public static ulong[] BadBlockThreshold = new ulong[MaxDeviceNumber];
 
-        public static ulong[] FreeBlockThreshold = new ulong[20];
+        public static ulong[] FreeBlockThreshold = new ulong[MaxDeviceNumber];
 
-        public static ulong[] CurrentFreeBlock = new ulong[20];
+        public static ulong[] CurrentFreeBlock = new ulong[MaxDeviceNumber];
 
-        public static ulong[] SSDProtectMode = new ulong[20];
+        public static ulong[] SSDProtectMode = new ulong[MaxDeviceNumber];
 
-        public static ulong[] PowerOnHours = new ulong[20];
+        public static ulong[] PowerOnHours = new ulong[MaxDeviceNumber];
 
-        public static ulong[] VoltageValue = new ulong[20];
+        public static ulong[] VoltageValue = new ulong[MaxDeviceNumber];
 
-        public static ulong[] TotalCapacity = new ulong[20];
+        public static ulong[] TotalCapacity = new ulong[MaxDeviceNumber];
 
-        public static int[] busType = new int[20];
+        public static int[] busType = new int[MaxDeviceNumber];
 
-        public static int[] scsiCmdSupportType = new int[20];
+        public static int[] scsiCmdSupportType = new int[MaxDeviceNumber];
 
-        public static int[] Temperature = new int[20];
+        public static int[] Temperature = new int[MaxDeviceNumber];
 
         public static bool isRefreshUpdating = false;
 
@@ -186,71 +185,71 @@ namespace SSDWidget
     public class NVME_SMART_LOG
     {
         //log content
-        public static ulong[] CriticalWarning = new ulong[20];
-        public static ulong[] CompositeTemperture = new ulong[20];
-        public static ulong[] AvailableSpare = new ulong[20];
-        public static ulong[] AvailableSpareThreshold = new ulong[20];
-        public static ulong[] PercentageUsed = new ulong[20];
-        public static ulong[] DataUnitsRead = new ulong[20];
-        public static ulong[] DataUnitsWritten = new ulong[20];
-        public static ulong[] HostReadCommand = new ulong[20];
-        public static ulong[] HostWriteCommand = new ulong[20];
-        public static ulong[] ControllerBusyTime = new ulong[20];
-        public static ulong[] PowerCycle = new ulong[20];
-        public static ulong[] PowerOnHours = new ulong[20];
-        public static ulong[] UnsafeShutdown = new ulong[20];
-        public static ulong[] MediaAndDataIntegrityErr = new ulong[20];
-        public static ulong[] NumberOfErrInfoLogEntries = new ulong[20];
+        public static ulong[] CriticalWarning = new ulong[DriveInfoLog.MaxDeviceNumber];
+        public static ulong[] CompositeTemperture = new ulong[DriveInfoLog.MaxDeviceNumber];
+        public static ulong[] AvailableSpare = new ulong[DriveInfoLog.MaxDeviceNumber];
+        public static ulong[] AvailableSpareThreshold = new ulong[DriveInfoLog.MaxDeviceNumber];
+        public static ulong[] PercentageUsed = new ulong[DriveInfoLog.MaxDeviceNumber];
+        public static ulong[] DataUnitsRead = new ulong[DriveInfoLog.MaxDeviceNumber];
+        public static ulong[] DataUnitsWritten = new ulong[DriveInfoLog.MaxDeviceNumber];
+        public static ulong[] HostReadCommand = new ulong[DriveInfoLog.MaxDeviceNumber];
+        public static ulong[] HostWriteCommand = new ulong[DriveInfoLog.MaxDeviceNumber];
+        public static ulong[] ControllerBusyTime = new ulong[DriveInfoLog.MaxDeviceNumber];
+        public static ulong[] PowerCycle = new ulong[DriveInfoLog.MaxDeviceNumber];
+        public static ulong[] PowerOnHours = new ulong[DriveInfoLog.MaxDeviceNumber];
+        public static ulong[] UnsafeShutdown = new ulong[DriveInfoLog.MaxDeviceNumber];
+        public static ulong[] MediaAndDataIntegrityErr = new ulong[DriveInfoLog.MaxDeviceNumber];
+        public static ulong[] NumberOfErrInfoLogEntries = new ulong[DriveInfoLog.MaxDeviceNumber];
 
-        public static ulong[] WarningCompositeTemperatureTime = new ulong[20];
-        public static ulong[] CriticalCompositeTemperatureTime = new ulong[20];
+        public static ulong[] WarningCompositeTemperatureTime = new ulong[DriveInfoLog.MaxDeviceNumber];
+        public static ulong[] CriticalCompositeTemperatureTime = new ulong[DriveInfoLog.MaxDeviceNumber];
 
         /// <summary>
         /// Eight sensor arrays, each with one ulong per drive.
         /// </summary>
-        public static ulong[] TemperatureSensor1 = new ulong[20];
-        public static ulong[] TemperatureSensor2 = new ulong[20];
-        public static ulong[] TemperatureSensor3 = new ulong[20];
-        public static ulong[] TemperatureSensor4 = new ulong[20];
-        public static ulong[] TemperatureSensor5 = new ulong[20];
-        public static ulong[] TemperatureSensor6 = new ulong[20];
-        public static ulong[] TemperatureSensor7 = new ulong[20];
-        public static ulong[] TemperatureSensor8 = new ulong[20];
+        public static ulong[] TemperatureSensor1 = new ulong[DriveInfoLog.MaxDeviceNumber];
+        public static ulong[] TemperatureSensor2 = new ulong[DriveInfoLog.MaxDeviceNumber];
+        public static ulong[] TemperatureSensor3 = new ulong[DriveInfoLog.MaxDeviceNumber];
+        public static ulong[] TemperatureSensor4 = new ulong[DriveInfoLog.MaxDeviceNumber];
+        public static ulong[] TemperatureSensor5 = new ulong[DriveInfoLog.MaxDeviceNumber];
+        public static ulong[] TemperatureSensor6 = new ulong[DriveInfoLog.MaxDeviceNumber];
+        public static ulong[] TemperatureSensor7 = new ulong[DriveInfoLog.MaxDeviceNumber];
+        public static ulong[] TemperatureSensor8 = new ulong[DriveInfoLog.MaxDeviceNumber];
 
         //SSD Model infomation
-        public static string[] ControllerModel = new string[20];
-        public static string[] SMARTVer = new string[20];
-        public static ulong[] PECycle = new ulong[20];
-        public static int[] FlashType = new int[20];
-        public static int[] SSDProtectMode = new int[20];
-        public static ulong[] ECCFailCnt = new ulong[20];
-        public static ulong[] PHYErrCnt = new ulong[20];
-        public static ulong[] CRCErrCnt = new ulong[20];
-        public static ulong[] TotalEBBCnt = new ulong[20];
-        public static ulong[] TotalLBBCnt = new ulong[20];
-        public static ulong[] MaxEraseCnt = new ulong[20];
-        public static ulong[] AvgEraseCnt = new ulong[20];
-        public static ulong[] ProgramFailCnt = new ulong[20];
-        public static ulong[] EraseFailCnt = new ulong[20];
-        public static ulong[] FlashWriteSector = new ulong[20];
-        public static ulong[] TotalSpareBlock = new ulong[20];
-        public static ulong[] CurrentSpareBlock = new ulong[20];
-        public static ulong[] ReadRetryCount = new ulong[20];
-        public static ulong[] AbnormalVoltageCount = new ulong[20];
-        public static ulong[] VoltageValue = new ulong[20];
+        public static string[] ControllerModel = new string[DriveInfoLog.MaxDeviceNumber];
+        public static string[] SMARTVer = new string[DriveInfoLog.MaxDeviceNumber];
+        public static ulong[] PECycle = new ulong[DriveInfoLog.MaxDeviceNumber];
+        public static int[] FlashType = new int[DriveInfoLog.MaxDeviceNumber];
+        public static int[] SSDProtectMode = new int[DriveInfoLog.MaxDeviceNumber];
+        public static ulong[] ECCFailCnt = new ulong[DriveInfoLog.MaxDeviceNumber];
+        public static ulong[] PHYErrCnt = new ulong[DriveInfoLog.MaxDeviceNumber];
+        public static ulong[] CRCErrCnt = new ulong[DriveInfoLog.MaxDeviceNumber];
+        public static ulong[] TotalEBBCnt = new ulong[DriveInfoLog.MaxDeviceNumber];
+        public static ulong[] TotalLBBCnt = new ulong[DriveInfoLog.MaxDeviceNumber];
+        public static ulong[] MaxEraseCnt = new ulong[DriveInfoLog.MaxDeviceNumber];
+        public static ulong[] AvgEraseCnt = new ulong[DriveInfoLog.MaxDeviceNumber];
+        public static ulong[] ProgramFailCnt = new ulong[DriveInfoLog.MaxDeviceNumber];
+        public static ulong[] EraseFailCnt = new ulong[DriveInfoLog.MaxDeviceNumber];
+        public static ulong[] FlashWriteSector = new ulong[DriveInfoLog.MaxDeviceNumber];
+        public static ulong[] TotalSpareBlock = new ulong[DriveInfoLog.MaxDeviceNumber];
+        public static ulong[] CurrentSpareBlock = new ulong[DriveInfoLog.MaxDeviceNumber];
+        public static ulong[] ReadRetryCount = new ulong[DriveInfoLog.MaxDeviceNumber];
+        public static ulong[] AbnormalVoltageCount = new ulong[DriveInfoLog.MaxDeviceNumber];
+        public static ulong[] VoltageValue = new ulong[DriveInfoLog.MaxDeviceNumber];
 
         /// <summary>
         /// The Almedor_ fields are their own set beside the general counters above, and nothing
         /// here links them.
         /// </summary>
-        public static ulong[] Almedor_HostUNCErrorCount = new ulong[20];
-        public static ulong[] Almedor_AverageEraseCount = new ulong[20];
-        public static ulong[] Almedor_MaxEraseCount = new ulong[20];
-        public static ulong[] Almedor_TotalEarlyBadBlcokCount = new ulong[20];
-        public static ulong[] Almedor_TotalLaterBadBlcokCount = new ulong[20];
-        public static ulong[] Almedor_NANDWriteSector = new ulong[20];
-        public static ulong[] Almedor_HostWriteSector = new ulong[20];
-        public static ulong[] Almedor_DataReadRetryCount = new ulong[20];
+        public static ulong[] Almedor_HostUNCErrorCount = new ulong[DriveInfoLog.MaxDeviceNumber];
+        public static ulong[] Almedor_AverageEraseCount = new ulong[DriveInfoLog.MaxDeviceNumber];
+        public static ulong[] Almedor_MaxEraseCount = new ulong[DriveInfoLog.MaxDeviceNumber];
+        public static ulong[] Almedor_TotalEarlyBadBlcokCount = new ulong[DriveInfoLog.MaxDeviceNumber];
+        public static ulong[] Almedor_TotalLaterBadBlcokCount = new ulong[DriveInfoLog.MaxDeviceNumber];
+        public static ulong[] Almedor_NANDWriteSector = new ulong[DriveInfoLog.MaxDeviceNumber];
+        public static ulong[] Almedor_HostWriteSector = new ulong[DriveInfoLog.MaxDeviceNumber];
+        public static ulong[] Almedor_DataReadRetryCount = new ulong[DriveInfoLog.MaxDeviceNumber];
     }
 
 
@@ -260,13 +259,13 @@ namespace SSDWidget
     /// </summary>
     public class HeathStatusLog
     {
-        public static int[] status = new int[20];
+        public static int[] status = new int[DriveInfoLog.MaxDeviceNumber];
 
-        public static float[] percentage = new float[20];
+        public static float[] percentage = new float[DriveInfoLog.MaxDeviceNumber];
 
-        public static int[] WarningType = new int[20];
+        public static int[] WarningType = new int[DriveInfoLog.MaxDeviceNumber];
         
-        public static bool[] isShowMessageDialog = new bool[20];
+        public static bool[] isShowMessageDialog = new bool[DriveInfoLog.MaxDeviceNumber];
 
     }
 
@@ -275,11 +274,11 @@ namespace SSDWidget
     /// </summary>
     public class LifetimeStatusLog
     {
-        public static int[] lifetime = new int[20];
+        public static int[] lifetime = new int[DriveInfoLog.MaxDeviceNumber];
         
-        public static int[] percentage = new int[20];
+        public static int[] percentage = new int[DriveInfoLog.MaxDeviceNumber];
 
-        public static int[] overlifetime = new int[20];
+        public static int[] overlifetime = new int[DriveInfoLog.MaxDeviceNumber];
 
     }
 
@@ -288,13 +287,13 @@ namespace SSDWidget
     /// </summary>
     public class WorkloadStatusLog
     {
-        public static double[] Today = new double[20];
+        public static double[] Today = new double[DriveInfoLog.MaxDeviceNumber];
 
-        public static double[] Daily = new double[20];
+        public static double[] Daily = new double[DriveInfoLog.MaxDeviceNumber];
 
-        public static double[] Week = new double[20];
+        public static double[] Week = new double[DriveInfoLog.MaxDeviceNumber];
 
-        public static double[] Total = new double[20];
+        public static double[] Total = new double[DriveInfoLog.MaxDeviceNumber];
 
     }
 
@@ -304,41 +303,41 @@ namespace SSDWidget
     /// </summary>
     public class CoreAnalyzerWorkload
     {
-        public static int[] LogVersion = new int[20];
+        public static int[] LogVersion = new int[DriveInfoLog.MaxDeviceNumber];
 
-        public static double[,] gTotalCmdSumSum = new double[20, 2];
+        public static double[,] gTotalCmdSumSum = new double[DriveInfoLog.MaxDeviceNumber, 2];
 
-        public static double[,] gTotalSectorSum = new double[20, 2];
+        public static double[,] gTotalSectorSum = new double[DriveInfoLog.MaxDeviceNumber, 2];
 
-        public static double[,] gTotalSeqRandCmdSum = new double[20, 4];
+        public static double[,] gTotalSeqRandCmdSum = new double[DriveInfoLog.MaxDeviceNumber, 4];
 
-        public static double[,] gReadLensSum = new double[20, 8];
+        public static double[,] gReadLensSum = new double[DriveInfoLog.MaxDeviceNumber, 8];
 
-        public static double[,] gWriteLensSum = new double[20, 8];
+        public static double[,] gWriteLensSum = new double[DriveInfoLog.MaxDeviceNumber, 8];
 
-        public static double[,] gAligment4kSum = new double[20, 4];
+        public static double[,] gAligment4kSum = new double[DriveInfoLog.MaxDeviceNumber, 4];
 
-        public static double[,] gStandbySum = new double[20, 168];
+        public static double[,] gStandbySum = new double[DriveInfoLog.MaxDeviceNumber, 168];
 
-        public static double[,] gFlushcacheSum = new double[20, 168];
+        public static double[,] gFlushcacheSum = new double[DriveInfoLog.MaxDeviceNumber, 168];
 
-        public static double[,] gTRIMSum = new double[20, 168];
+        public static double[,] gTRIMSum = new double[DriveInfoLog.MaxDeviceNumber, 168];
 
-        public static double[,] gTotalErasedBlkSum = new double[20, 168];
+        public static double[,] gTotalErasedBlkSum = new double[DriveInfoLog.MaxDeviceNumber, 168];
 
-        public static double[,] gTotalAVEBlkSum = new double[20, 168];
+        public static double[,] gTotalAVEBlkSum = new double[DriveInfoLog.MaxDeviceNumber, 168];
 
-        public static double[,] gTotalPWcycleSum = new double[20, 168];
+        public static double[,] gTotalPWcycleSum = new double[DriveInfoLog.MaxDeviceNumber, 168];
 
-        public static double[,] gTotalIdleTimeSum = new double[20, 6];
+        public static double[,] gTotalIdleTimeSum = new double[DriveInfoLog.MaxDeviceNumber, 6];
 
-        public static double[,] gThermalhistroy = new double[20, 168];
+        public static double[,] gThermalhistroy = new double[DriveInfoLog.MaxDeviceNumber, 168];
 
-        public static double[,] gJEDECSum = new double[20, 6];
+        public static double[,] gJEDECSum = new double[DriveInfoLog.MaxDeviceNumber, 6];
 
-        public static double[,] gTimeStepSum = new double[20, 168];
+        public static double[,] gTimeStepSum = new double[DriveInfoLog.MaxDeviceNumber, 168];
 
-        public static double[,] gTotalAbnVoltCntSum = new double[20, 168];
+        public static double[,] gTotalAbnVoltCntSum = new double[DriveInfoLog.MaxDeviceNumber, 168];
     }
 
     /// <summary>
