@@ -199,7 +199,7 @@ namespace SSDWidget
             c.setPlotArea(65, 50, 650, 350, 0x50505a, -1, 0xcccccc, 0xcccccc, 0xcccccc);
             c.setClipping();
             LegendBox b = c.addLegend2(55, 15, 3, "Arial Bold", 9);
-            b.setBackground(unchecked((int)0xff000000), unchecked((int)0xff000000));
+            b.setBackground(Chart.Transparent, Chart.Transparent);
             b.setWidth(520);
             c.xAxis().setTickDensity(75, 15);
             c.xAxis().setWidth(1);
@@ -236,7 +236,7 @@ namespace SSDWidget
                 else if ((AverageDataB / 1073741824) < 1024)
                     label_Read.Content = FindResource("Read").ToString() + ": " + Math.Round(AverageDataB / 1073741824, 2) + " GB";
 
-                facelayer.setBorderColor(unchecked((int)0xff000000), Chart.softLighting(Chart.Top));
+                facelayer.setBorderColor(Chart.Transparent, Chart.softLighting(Chart.Top));
                 facelayer.setLineWidth(3);
             }
 
