@@ -425,8 +425,8 @@ namespace SSDWidget
             BitmapImage bi = new BitmapImage();
 
             int ok = 1;
-            int wa = 2;
-            int al = 3;
+            int warning = 2;
+            int alert = 3;
 
             if (HeathStatusLog.status[currdev] == ok)
             {
@@ -434,13 +434,13 @@ namespace SSDWidget
                 bi.UriSource = new Uri("pack://application:,,,/image/DriveInfo/health_ok.png");
                 bi.EndInit();
             }
-            else if (HeathStatusLog.status[currdev] == wa)
+            else if (HeathStatusLog.status[currdev] == warning)
             {
                 bi.BeginInit();
                 bi.UriSource = new Uri("pack://application:,,,/image/DriveInfo/health_warning.png");
                 bi.EndInit();
             }
-            else if (HeathStatusLog.status[currdev] == al)
+            else if (HeathStatusLog.status[currdev] == alert)
             {
                 bi.BeginInit();
                 bi.UriSource = new Uri("pack://application:,,,/image/DriveInfo/health_alert.png");

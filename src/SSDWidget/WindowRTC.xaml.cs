@@ -1057,8 +1057,6 @@ namespace SSDWidget
 			checkBox_SpecifcBootShutdown.IsChecked = false;
 
 			checkBox_SelSpecifcShutdown.IsChecked = false;
-
-			checkBox_SelSpecifcShutdown.IsChecked = false;
 			
 			checkBox_SelSpecifcBoot.IsChecked = false;
 			
